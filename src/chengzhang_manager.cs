@@ -133,7 +133,7 @@ public class chengzhang_manager : Icon_container
             return;
         }
 
-       if((int)GameSetting.CHANNEL_TYPE==0)
+       if(GameSetting.CHANNEL_TYPE == Define.Channel_Type.kMyGame)
         {
             Define.has_call_back = false;
             ActionParam p = new ActionParam();
@@ -203,8 +203,8 @@ public class chengzhang_manager : Icon_container
 
         ActionParam p = new ActionParam();
         Debug.Log(main_id[click_index] + " " + sub_id[click_index]);
-        p["ID"] = (int)main_id[click_index];
-        p["SubID"] = (int)sub_id[click_index];
+        p["ID"] = main_id[click_index];
+        p["SubID"] = sub_id[click_index];
 
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream, true);
         Net.Instance.Send(1121, reward_callback, p, true);
