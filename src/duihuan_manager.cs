@@ -43,10 +43,9 @@ public class duihuan_manager : MonoBehaviour
     {
         int value = int.Parse(r["VALUE"].ToString());
 
-        bool retval = Convert.ToBoolean(value);
         Define.has_call_back = true;
         TimeOutManager.getInstance().stop_timer();
-        if (retval==true)
+        if (Convert.ToBoolean(value))
         {
             Common.tip(Language_manager.get_value(Define.string_type.Tip, "exchange_success"));
         } 
