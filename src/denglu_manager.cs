@@ -156,15 +156,15 @@ public class denglu_manager : Icon_container
 
         if (hero_str.Length > 0)
         {
-            string[] tmp = hero_str.Split('_');
-            int heroId = int.Parse(tmp[0]);
-            int heroLevel = int.Parse(tmp[2]);
+            string[] hero_info = hero_str.Split('_');
+            int heroId = int.Parse(hero_info[0]);
+            int heroLevel = int.Parse(hero_info[2]);
             Game_Data.add_new_hero(heroId, heroLevel, 1);
             Hero curHero = Game_Data.heroes[heroId];
-            curHero.name = tmp[1];
+            curHero.name = hero_info[1];
             for (int j = 3; j < 8; ++j)
             {
-                int id = int.Parse(tmp[j]);
+                int id = int.Parse(hero_info[j]);
                 if (id > 0)
                 {
                     curHero.talents.Add(id);
