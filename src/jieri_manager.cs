@@ -172,16 +172,15 @@ public class jieri_manager : Icon_container {
                 reward_list [i].transform.SetParent (reward_rect);
                 reward_list [i].transform.localPosition = new Vector3 (0f, -i * 120 - 268 + reward_amount * 60, 0f);
 
-                festival_reward_item _tmp_ctrl = reward_list [i].GetComponent<festival_reward_item> ();
-                Common.setButtonEventListener(_tmp_ctrl.btn_obj);
+                festival_reward_item reward_item = reward_list [i].GetComponent<festival_reward_item> ();
+                Common.setButtonEventListener(reward_item.btn_obj);
 	
-                MyButton.Get (_tmp_ctrl.btn_obj).onClick -= get_reward;
-                MyButton.Get (_tmp_ctrl.btn_obj).onClick += get_reward;
+                MyButton.Get (reward_item.btn_obj).onClick -= get_reward;
+                MyButton.Get (reward_item.btn_obj).onClick += get_reward;
             }
 
-            GameObject _txt = reward_list [i];
-            _txt.SetActive (true);
-            _txt.GetComponent<festival_reward_item>().init(Game_Data.festival_activity.exchanges[i]);
+            reward_list [i].SetActive (true);
+            reward_list [i].GetComponent<festival_reward_item>().init(Game_Data.festival_activity.exchanges[i]);
         }
 
         if (reward_list.Count > reward_amount) {
